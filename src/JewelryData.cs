@@ -209,7 +209,7 @@ public class JewelryData : ScriptableObject
             string tempString = PlayerPrefs.GetString("JewelryMainStonesUnlocked");
             foreach (Match match in reg.Matches(tempString))
             {
-                mainStonesPrefabs[int.Parse(match.Value)].unlocked = true;
+                mainStonePatters[int.Parse(match.Value)].unlocked = true;
             }
         }
 
