@@ -70,6 +70,7 @@ public class JewelryEarring : Jewelry
         {
             itemDrag.targetsToBeDone++;
             itemDrag.targets.Add(dent.GetComponent<Collider2D>());
+            dent.GetComponent<TargetCondition_FadeOut>().event_TargetDone.AddListener(() => itemDrag.GetComponent<Animator>().Rebind());
         }
     }
 
