@@ -1,7 +1,6 @@
 // The start: does the engine's part, then plays once through as a player would.
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -56,8 +55,7 @@ foreach ((string tool, string impurity) in new[] { ("ItemWelder", "BrokenPlaces"
     ItemDrag itemDrag = items.Find(tool).GetComponent<ItemDrag>();
     foreach (Transform target in pair.SelectMany(jewelry => jewelry.transform.Find("Impurities/" + impurity).Cast<Transform>()))
     {
-        itemDrag.OnDrag(new PointerEventData { position = new Vector2(target.position.x, target.position.y) });
-        itemDrag.gameObject.SendMessage("OnTriggerEnter2D", target.GetComponent<Collider2D>());
+        Scenes.Drag(itemDrag, target);
         Debug.Log(tool + " on " + target.name + ": alpha " + target.GetComponent<Image>().color.a);
     }
     Debug.Log(tool + " finished = " + !itemDrag.enabled);

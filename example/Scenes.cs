@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -106,6 +107,15 @@ public static class Scenes
         for (int i = 0; i < count; i++)
             Add(row.transform, name + i, size, components).transform.position = new Vector3((i + 1) * size, 0, 0);
         return row;
+    }
+
+    /// <summary>
+    /// The player drags a tool onto a target; the engine's physics reports the touch.
+    /// </summary>
+    public static void Drag(ItemDrag tool, Transform target)
+    {
+        tool.OnDrag(new PointerEventData { position = new Vector2(target.position.x, target.position.y) });
+        tool.gameObject.SendMessage("OnTriggerEnter2D", target.GetComponent<Collider2D>());
     }
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -34,12 +33,6 @@ public class JobTests : IDisposable
     private static ItemDrag Tool(string name)
     {
         return GameObject.Find("Canvas").transform.Find("JewelryMakerMenu/Items/" + name).GetComponent<ItemDrag>();
-    }
-
-    private static void Touch(ItemDrag tool, Transform target)
-    {
-        tool.OnDrag(new PointerEventData { position = new Vector2(target.position.x, target.position.y) });
-        tool.gameObject.SendMessage("OnTriggerEnter2D", target.GetComponent<Collider2D>());
     }
 
     private int Rebinds => Regex.Matches(log.ToString(), "Animator.Rebind on ItemHammer").Count;
@@ -184,8 +177,8 @@ public class JobTests : IDisposable
             foreach (Transform target in targets)
             {
                 Assert.True(item.enabled);
-                Touch(item, target);
-                Touch(item, target);
+                Scenes.Drag(item, target);
+                Scenes.Drag(item, target);
                 Assert.Equal(target.position, item.transform.position);
                 Assert.Equal(0, target.GetComponent<Image>().color.a);
             }
@@ -203,9 +196,9 @@ public class JobTests : IDisposable
         Transform brokenPlace = jewelry.transform.Find("Impurities/BrokenPlaces").GetChild(0);
         ItemDrag welder = Tool("ItemWelder");
 
-        Touch(welder, rust);
+        Scenes.Drag(welder, rust);
         welder.enabled = false;
-        Touch(welder, brokenPlace);
+        Scenes.Drag(welder, brokenPlace);
         Assert.Equal(1, rust.GetComponent<Image>().color.a);
         Assert.Equal(1, brokenPlace.GetComponent<Image>().color.a);
     }
@@ -232,9 +225,9 @@ public class JobTests : IDisposable
 
         ItemDrag hammer = Tool("ItemHammer");
         Transform[] dents = { earring.transform.Find("Impurities/Dents").GetChild(0), second.transform.Find("Impurities/Dents").GetChild(0) };
-        Touch(hammer, dents[0]);
+        Scenes.Drag(hammer, dents[0]);
         Assert.True(hammer.enabled);
-        Touch(hammer, dents[1]);
+        Scenes.Drag(hammer, dents[1]);
         Assert.False(hammer.enabled);
         Assert.Equal(2, Rebinds);
     }
