@@ -62,7 +62,7 @@ foreach ((string tool, string impurity) in new[] { ("ItemWelder", "BrokenPlaces"
 }
 
 Debug.Log("== Unlocks kept");
-JewelryData data = Scenes.BuildJewelryData("100", "010", "001", "110", "000", "101", "010", "011", "111", "100");
+JewelryData data = Scenes.BuildJewelryData("100", "010", "001", "110", "010", "101", "010", "011", "111", "100");
 data.SaveDataToPrefs();
 JewelryData fresh = Scenes.BuildJewelryData("000", "000", "000", "000", "000", "000", "000", "000", "000", "000");
 fresh.LoadDataFromPrefs();

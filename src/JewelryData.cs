@@ -111,8 +111,19 @@ public class JewelryData : ScriptableObject
             }
         }
 
-
+        // Pattern unlocks keep the key they have always been saved under.
         PlayerPrefs.SetString("JewelryMainStonesUnlocked", stringToSave);
+        PlayerPrefs.Save();
+        stringToSave = "";
+        foreach (var item in mainStonesPrefabs)
+        {
+            if (item.unlocked)
+            {
+                stringToSave += mainStonesPrefabs.IndexOf(item).ToString() + ",";
+            }
+        }
+
+        PlayerPrefs.SetString("JewelryMainStonePrefabsUnlocked", stringToSave);
         PlayerPrefs.Save();
         stringToSave = "";
         foreach (var item in baseColors)
@@ -210,6 +221,16 @@ public class JewelryData : ScriptableObject
             foreach (Match match in reg.Matches(tempString))
             {
                 mainStonePatters[int.Parse(match.Value)].unlocked = true;
+            }
+        }
+
+        if (PlayerPrefs.HasKey("JewelryMainStonePrefabsUnlocked"))
+        {
+
+            string tempString = PlayerPrefs.GetString("JewelryMainStonePrefabsUnlocked");
+            foreach (Match match in reg.Matches(tempString))
+            {
+                mainStonesPrefabs[int.Parse(match.Value)].unlocked = true;
             }
         }
 

@@ -15,7 +15,7 @@ using Xunit;
 /// </summary>
 public class JobTests : IDisposable
 {
-    private static readonly string[] Unlocks = { "100", "010", "001", "110", "0000", "101", "010", "011", "111", "100" };
+    private static readonly string[] Unlocks = { "100", "010", "001", "110", "0100", "101", "010", "011", "111", "100" };
     private readonly TextWriter console = Console.Out;
     private readonly StringWriter log = new StringWriter();
 
