@@ -18,7 +18,7 @@ public class Jewelry : MonoBehaviour {
 
         foreach (Transform holder in this.mainStonesHolder.transform) {
             holder.GetComponent<Image>().enabled = false;
-            GameObject mainStone = (GameObject)Instantiate(mss.mainStonePrefab);
+            GameObject mainStone = Instantiate(mss.mainStonePrefab);
 
             mainStone.transform.SetParent(holder, false);
 
@@ -35,7 +35,7 @@ public class Jewelry : MonoBehaviour {
 
             int i = 0;
             foreach (Sprite s in mss.stickers) {
-                GameObject newSticker = (GameObject)Instantiate(JewelryMakerManager.Instance.stickerPrefab);
+                GameObject newSticker = Instantiate(JewelryMakerManager.Instance.stickerPrefab);
                 newSticker.transform.SetParent(mainStone.transform.Find("Mask/Stickers"), false);
 
                 newSticker.GetComponent<Image>().sprite = s;

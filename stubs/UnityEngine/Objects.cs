@@ -12,9 +12,9 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
-            return ((GameObject)original).Clone();
+            return (T)(Object)(original as GameObject).Clone();
         }
 
         // Detached at once, unlike the engine's end-of-frame destroy.
