@@ -10,9 +10,9 @@ public class Jewelry : MonoBehaviour {
     public GameObject sideStones2Holder;
 
     public virtual void SetMainStones(MainStoneStruct mss) {
-        foreach (Transform go in this.mainStonesHolder.transform)
-            if (go.childCount > 0)
-                Destroy(go.GetChild(0).gameObject);
+        foreach (Transform holder in this.mainStonesHolder.transform)
+            if (holder.childCount > 0)
+                Destroy(holder.GetChild(0).gameObject);
 
 
 
@@ -39,8 +39,8 @@ public class Jewelry : MonoBehaviour {
                 newSticker.transform.SetParent(mainStone.transform.Find("Mask/Stickers"), false);
 
                 newSticker.GetComponent<Image>().sprite = s;
-                Vector3 ssp = mss.stickerPositions[i];
-                newSticker.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(ssp.x * ratio, ssp.y * ratio, 0);
+                Vector3 stickerPosition = mss.stickerPositions[i];
+                newSticker.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(stickerPosition.x * ratio, stickerPosition.y * ratio, 0);
                 newSticker.GetComponent<RectTransform>().sizeDelta = mss.stickerDeltaSizes[i];
                 newSticker.GetComponent<RectTransform>().localScale = new Vector3(ratio, ratio, 1);
                 newSticker.GetComponent<RectTransform>().rotation = mss.stickerRotations[i];
@@ -114,11 +114,11 @@ public class Jewelry : MonoBehaviour {
 
     private IEnumerator ChangeColor(Image image, Color startColor, Color endColor) {
 
-        float j = 0;
-        while (j < 1) {
-            j += 0.05f;
+        float progress = 0;
+        while (progress < 1) {
+            progress += 0.05f;
             yield return new WaitForSeconds(0.01f);
-            image.color = Color.Lerp(startColor, endColor, j);
+            image.color = Color.Lerp(startColor, endColor, progress);
         }
     }
 
