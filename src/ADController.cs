@@ -26,9 +26,9 @@ public class ADController : MonoBehaviour
         Debug.Log("一个普通的插屏");
         // Every bridge method follows this pattern: fetch the current Android activity and call a
         // Java method by name. The using blocks release the JNI references after each call.
-        using (AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject currentActivityObject = up.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject currentActivityObject = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 currentActivityObject.Call("Move");
             }
@@ -38,9 +38,9 @@ public class ADController : MonoBehaviour
     public void YinSi()
     {
         Debug.Log("隐私政策");
-        using (AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject currentActivityObject = up.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject currentActivityObject = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 currentActivityObject.Call("Yinsi");
             }
@@ -50,9 +50,9 @@ public class ADController : MonoBehaviour
     public void KeFu()
     {
         Debug.Log("联系客服或者更多精彩");
-        using (AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject currentActivityObject = up.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject currentActivityObject = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 currentActivityObject.Call("Kefu");
             }
@@ -62,9 +62,9 @@ public class ADController : MonoBehaviour
     public void Game()
     {
         Debug.Log("更多精彩");
-        using (AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject currentActivityObject = up.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject currentActivityObject = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 currentActivityObject.Call("Gengduo");
             }
@@ -77,9 +77,9 @@ public class ADController : MonoBehaviour
     /// </summary>
     public void Qudao()
     {
-        using (AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject currentActivityObject = up.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject currentActivityObject = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 currentActivityObject.Call("Qudao");
             }
@@ -91,9 +91,9 @@ public class ADController : MonoBehaviour
     public void OnClickDressVideo()
     {
         Debug.Log("视频广告");
-        using (AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject currentActivityObject = up.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject currentActivityObject = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 currentActivityObject.Call("ClickDressVideo");
             }
@@ -101,9 +101,9 @@ public class ADController : MonoBehaviour
     }
     public void OnClickJewelryVideo()
     {
-        using (AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject currentActivityObject = up.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject currentActivityObject = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 currentActivityObject.Call("ClickJewelryVideo");
             }
@@ -112,9 +112,9 @@ public class ADController : MonoBehaviour
 
     public void OnClickMakeUpVideo()
     {
-        using (AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject currentActivityObject = up.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject currentActivityObject = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 // The Java method name differs from this method's name; it must match the
                 // activity's method.
